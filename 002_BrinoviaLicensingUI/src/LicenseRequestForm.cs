@@ -1322,11 +1322,11 @@ namespace Brinovia.Licensing.UI
 				// reported, and the path is selected for correction.
 				_licenseXmlDoc.XmlResolver = null;
 				_licenseXmlDoc.Load(_txtLocalLicensePath.Text);
-				// The state changes only after the file parsed. PopulateData can still throw on
-				// XML that does not match LicenseFileData, which is handled by the same catch.
+				// The state changes only after the file parsed and PopulateData mapped it to
+				// LicenseFileData; XML that does not match throws into the catch below first.
+				PopulateData();
 				_requestState = LicenseRequestState.Finish;
 				ShowNextTab();
-				PopulateData();
 			}
 			catch (Exception ex)
 			{
@@ -1517,7 +1517,8 @@ namespace Brinovia.Licensing.UI
 			if (string.IsNullOrEmpty(PurchaseUrl)) this._llblPurchase.Visible = false;
 
 			CountryCodeList countries = LoadCountryCodeList();
-			using (DataView dv = new DataView(countries.Country))
+			// Not disposed: a disposed DataView empties the ComboBox bound to it.
+			DataView dv = new DataView(countries.Country);
 			{
 				// Sorted by display name, so the placeholder's position depends on its name.
 				dv.Sort = "CountryName ASC";
