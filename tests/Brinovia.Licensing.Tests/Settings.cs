@@ -31,7 +31,7 @@ static class Settings
 
     /// <summary>
     /// Runs the callback in an application domain whose App.config holds the given key/value
-    /// pairs, as the program's own App.config would; exceptions come back to the caller.
+    /// pairs, as the program's own App.config would.
     /// </summary>
     public static AppDomain Run(CrossAppDomainDelegate callback, params string[] keysAndValues)
     {
