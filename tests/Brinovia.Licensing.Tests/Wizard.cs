@@ -48,7 +48,7 @@ sealed class Wizard : IDisposable
         }
     }
 
-    public T Get<T>(string name) where T : Control
+    public T Get<T>(string name)
     {
         return (T)typeof(LicenseRequestForm).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Form);
     }

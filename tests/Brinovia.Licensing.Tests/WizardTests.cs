@@ -101,19 +101,34 @@ public class WizardTests
     }
 
     [Fact]
-    public void ImportPage_ManualDownloadLinkCarriesTheMachineId()
+    public void ImportPage_ManualDownloadLinkCarriesTheMachineIdAndCopies()
     {
         string url = "http://127.0.0.1:1/LicenseDownload.aspx?product=P";
-        using (Wizard wizard = new Wizard(f => { f.ManualDownloadUrl = url; f.UseMachineId = Brinovia.Licensing.MachineId.Identities.WindowsSerialNumber; f.PurchaseUrl = ""; }))
+        using (Wizard wizard = new Wizard(f => { f.BeginAt = LicenseRequestForm.LicenseRequestState.ImportLocal; f.ManualDownloadUrl = url; f.UseMachineId = Brinovia.Licensing.MachineId.Identities.WindowsSerialNumber; }))
         {
             string expected = url + "&mid=" + Brinovia.Licensing.MachineId.Generate().ToString();
             Assert.Equal(expected, wizard.Get<TextBox>("_txtLicenseDownloadUrl").Text);
             Assert.Equal(expected.Replace("&", "&&"), wizard.Get<LinkLabel>("_llLicenseDownload").Text);
-            Assert.False(wizard.Get<LinkLabel>("_llblPurchase").Visible);
+
+            Clipboard.Clear();
+            wizard.Get<ToolStripMenuItem>("_ctxLicenseDownloadCopyItem").PerformClick();
+            Assert.Equal(expected, Clipboard.GetText());
         }
         using (Wizard wizard = new Wizard(f => { f.ManualDownloadUrl = url; f.UseMachineId = 0; }))
         {
             Assert.Equal(url, wizard.Get<TextBox>("_txtLicenseDownloadUrl").Text);
         }
+    }
+
+    [Fact]
+    public void CodePage_PurchaseLinkIsShownOnlyWithAPurchaseUrl()
+    {
+        Func<string, bool> shown = purchaseUrl =>
+        {
+            using (Wizard wizard = new Wizard(f => { f.BeginAt = LicenseRequestForm.LicenseRequestState.RequestFull; f.PurchaseUrl = purchaseUrl; }))
+                return wizard.Get<LinkLabel>("_llblPurchase").Visible;
+        };
+        Assert.True(shown("http://127.0.0.1:1/Purchase.aspx"));
+        Assert.False(shown(""));
     }
 }
