@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -33,7 +34,7 @@ sealed class Wizard : IDisposable
 
     private void CloseMessageBoxes(object sender, EventArgs e)
     {
-        foreach (Form open in new List<Form>(Application.OpenForms.Cast()))
+        foreach (Form open in Application.OpenForms.Cast<Form>().ToList())
         {
             if (open.GetType().Name == "MessageBoxForm")
             {
@@ -97,14 +98,5 @@ sealed class Wizard : IDisposable
     {
         _closer.Dispose();
         Form.Dispose();
-    }
-}
-
-static class FormCollectionExtensions
-{
-    public static IEnumerable<Form> Cast(this FormCollection forms)
-    {
-        foreach (Form form in forms)
-            yield return form;
     }
 }
