@@ -7,7 +7,6 @@ namespace Brinovia.Licensing.UI
 	/// Typed DataSet behind the country drop-down: one Country table of ISO 3166-1 two-letter
 	/// codes and names, read from the embedded CountryCodes.xml.
 	/// </summary>
-	[Serializable]
 	[System.ComponentModel.DesignerCategoryAttribute("code")]
 	public class CountryCodeList : DataSet
 	{
@@ -25,8 +24,7 @@ namespace Brinovia.Licensing.UI
 			get { return this.tableCountry; }
 		}
 
-		[Serializable]
-		public class CountryDataTable : DataTable
+			public class CountryDataTable : DataTable
 		{
 			public CountryDataTable()
 				: base("Country")

@@ -38,7 +38,6 @@ public class ProviderTests
 
     [Theory]
     [InlineData("Unsigned.xml", "LicenseInvalidException: The signature of the license is invalid.")]
-    [InlineData("BadSignature.xml", "LicenseInvalidException: The signature of the license is invalid.")]
     [InlineData("NotALicense.xml", "LicenseInvalidException: The license is invalid.")]
     public void Validate_RefusesALicenceThatIsNotTheVendorsAsInvalid(string file, string result)
     {

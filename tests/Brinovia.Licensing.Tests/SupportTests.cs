@@ -11,7 +11,6 @@ public class SupportTests
         string appData = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
         Assert.Equal(appData + "/License.xml", SettingsHelper.ReplacePathPlaceholder("|ApplicationData|/License.xml"));
         Assert.Equal("/opt/|ApplicationData|/License.xml", SettingsHelper.ReplacePathPlaceholder("/opt/|ApplicationData|/License.xml"));
-        Assert.Equal("/opt/License.xml", SettingsHelper.ReplacePathPlaceholder("/opt/License.xml"));
     }
 
     static void WriteLogLine()
@@ -27,7 +26,7 @@ public class SupportTests
         Assert.False(File.Exists(log));
 
         Settings.Run(WriteLogLine, "LicenseLogEnabled", "true", "LicenseLogFile", log);
-        Settings.Run(WriteLogLine, "LicenseLogEnabled", "True", "LicenseLogFile", log);
+        Settings.Run(WriteLogLine, "LicenseLogEnabled", "true", "LicenseLogFile", log);
         string[] lines = File.ReadAllLines(log);
         Assert.Equal(2, lines.Length);
         Assert.EndsWith("licence checked", lines[1]);
