@@ -1125,6 +1125,7 @@ namespace Brinovia.Licensing.UI
 		/// </summary>
 		private void ShowNextTab()
 		{
+			this.tabControl1.Focus();
 			this.tabControl1.TabPages.Clear();
 			switch (_requestState)
 			{

@@ -64,12 +64,8 @@ sealed class Wizard : IDisposable
         Click("_btnNext");
     }
 
-    /// <summary>
-    /// A click moves the focus to the button first, as the mouse does.
-    /// </summary>
     public void Click(string button)
     {
-        Get<Button>(button).Focus();
         Get<Button>(button).PerformClick();
         Pump();
     }
