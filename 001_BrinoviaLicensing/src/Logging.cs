@@ -35,9 +35,9 @@ namespace Brinovia.Licensing
                 try
                 {
                     StackFrame callerFrame = null;
-                    // Skipping two frames starts above WriteLine's direct caller. The loop then
+                    // Skipping one frame starts at WriteLine's direct caller. The loop then
                     // takes the first frame from this namespace that is outside Logging.
-                    StackTrace stackTrace = new StackTrace(2, true);
+                    StackTrace stackTrace = new StackTrace(1, true);
                     Type thisType = this.GetType();
 
                     foreach (StackFrame stackFrame in stackTrace.GetFrames())
@@ -65,9 +65,9 @@ namespace Brinovia.Licensing
                         sourceLineNumber = callerFrame.GetFileLineNumber();
                     }
 
-                    // hh is the 12-hour clock. The file is created if missing, and any failure is
+                    // HH is the 24-hour clock. The file is created if missing, and any failure is
                     // ignored, so logging never throws to the caller.
-                    File.AppendAllText(_logFile, DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss ", CultureInfo.CurrentCulture) + sourceFile + " [" + sourceLineNumber.ToString(CultureInfo.CurrentCulture) + "] " + methodName + "(..): \t" + line + "\r\n");
+                    File.AppendAllText(_logFile, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss ", CultureInfo.CurrentCulture) + sourceFile + " [" + sourceLineNumber.ToString(CultureInfo.CurrentCulture) + "] " + methodName + "(..): \t" + line + "\r\n");
                 }
                 catch
                 {
