@@ -1035,7 +1035,7 @@ namespace Brinovia.Licensing.UI
 			this.MaximizeBox = false;
 			this.MinimizeBox = false;
 			this.Name = "LicenseRequestForm";
-			this.Load += new System.EventHandler(this.frmLicenseRequest_Load);
+			this.Load += new System.EventHandler(this.LicenseRequestForm_Load);
 			this.tabControl1.ResumeLayout(false);
 			this._tabMode.ResumeLayout(false);
 			this.groupBox1.ResumeLayout(false);
@@ -1298,8 +1298,7 @@ namespace Brinovia.Licensing.UI
 				else
 				{
 					_licenseXmlDoc = null;
-					string errMsg = "";
-					errMsg = e.Error.Message + "\r\n";
+					string errMsg = e.Error.Message + "\r\n";
 					if (e.Error.InnerException != null) errMsg += e.Error.InnerException.Message;
 					MessageBox.Show(this, errMsg, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 					_txtLicenseCode.SelectAll();
@@ -1511,7 +1510,7 @@ namespace Brinovia.Licensing.UI
 
 		#endregion
 
-		private void frmLicenseRequest_Load(object sender, EventArgs e)
+		private void LicenseRequestForm_Load(object sender, EventArgs e)
 		{
 			this.Text = SoftwareProductName + " Licensing";
 
@@ -1691,10 +1690,10 @@ namespace Brinovia.Licensing.UI
 								// in. File.Copy does not overwrite, so a second save within the
 								// same second throws. The error is shown and the new licence is
 								// not written.
-								string Tmpfile = System.IO.Path.GetDirectoryName(licFile) + System.IO.Path.DirectorySeparatorChar +
+								string backupFile = System.IO.Path.GetDirectoryName(licFile) + System.IO.Path.DirectorySeparatorChar +
 									System.IO.Path.GetFileNameWithoutExtension(licFile) + "-" + 
 									DateTime.Now.ToString("yyyyMMddhhmmss") + System.IO.Path.GetExtension(licFile);
-								System.IO.File.Copy(licFile, Tmpfile);
+								System.IO.File.Copy(licFile, backupFile);
 							}
 							// The old file is copied before this overwrite, so the previous
 							// licence survives if saving the new one succeeds.
