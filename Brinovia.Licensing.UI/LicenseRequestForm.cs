@@ -1519,14 +1519,12 @@ namespace Brinovia.Licensing.UI
 			CountryCodeList countries = LoadCountryCodeList();
 			// Not disposed: a disposed DataView empties the ComboBox bound to it.
 			DataView dv = new DataView(countries.Country);
-			{
-				// Sorted by display name, so the placeholder's position depends on its name.
-				dv.Sort = "CountryName ASC";
-			   
-				this._ddlCountry.DataSource = dv;
-				this._ddlCountry.DisplayMember = "CountryName";
-				this._ddlCountry.ValueMember = "CountryCoded";
-			}
+			// Sorted by display name, so the placeholder's position depends on its name.
+			dv.Sort = "CountryName ASC";
+
+			this._ddlCountry.DataSource = dv;
+			this._ddlCountry.DisplayMember = "CountryName";
+			this._ddlCountry.ValueMember = "CountryCoded";
 
 			if (!string.IsNullOrEmpty(ManualDownloadUrl))
 			{
